@@ -1,0 +1,27 @@
+using System;
+using System.Drawing.Imaging;
+using System.Runtime.Serialization;
+using System.Security.Cryptography;
+
+namespace ImageManager
+{
+	[Serializable]
+	public sealed class SavePhotoFailedException : Exception
+	{
+		public SavePhotoFailedException(SavePhotoFailureReason savePhotoFailureReason)
+		{
+			SavePhotoFailureReason = savePhotoFailureReason;
+		}
+
+		/// <summary>
+		/// The serialization runtime calls this constructor when rebuilding the exception; it can
+		/// be private because the class is sealed.
+		/// </summary>
+		private SavePhotoFailedException(SerializationInfo serializationInfo, StreamingContext streamingContext) : base(serializationInfo, streamingContext) { }
+
+		/// <summary>
+		/// Set only through the public constructor.
+		/// </summary>
+		public SavePhotoFailureReason SavePhotoFailureReason { get; private set; }
+	}
+}
