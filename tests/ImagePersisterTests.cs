@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
 
 namespace ImageManager.Tests
@@ -81,7 +82,10 @@ namespace ImageManager.Tests
 
         private void AssertFails(SavePhotoFailureReason reason, string path)
         {
-            Assert.Equal(reason, Assert.Throws<SavePhotoFailedException>(() => persister.Save(bitmap, path)).SavePhotoFailureReason);
+            var stream = new MemoryStream();
+            new BinaryFormatter().Serialize(stream, Assert.Throws<SavePhotoFailedException>(() => persister.Save(bitmap, path)));
+            stream.Position = 0;
+            Assert.Equal(reason, ((SavePhotoFailedException)new BinaryFormatter().Deserialize(stream)).SavePhotoFailureReason);
         }
     }
 }
