@@ -1,7 +1,5 @@
 using System;
-using System.Drawing.Imaging;
 using System.Runtime.Serialization;
-using System.Security.Cryptography;
 
 namespace ImageManager
 {
